@@ -1,0 +1,946 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System.Drawing.Drawing2D;
+namespace Pridelio
+{
+    public class PridelioFormTemplate
+        : System.Windows.Forms.Form
+    {
+
+        #region << Protected data >>
+        /// <summary>Container of form elements.</summary>
+        protected System.Windows.Forms.Panel panelBottom;
+        /// <summary>Container of form elements.</summary>
+        protected System.Windows.Forms.Panel panelCorner;
+        /// <summary>Container of form elements.</summary>
+        protected System.Windows.Forms.Panel panelRight;
+        /// <summary>Container of form elements.</summary>
+        protected System.Windows.Forms.Panel panelLeft;
+        /// <summary>Container of form elements.</summary>
+        protected System.Windows.Forms.Panel panelTop;
+        /// <summary>Top right icon.</summary>
+        protected PictureBox pictureBoxMaximize;
+        /// <summary>Top right icon.</summary>
+        protected PictureBox pictureBoxClose;
+        /// <summary>Top right icon.</summary>
+        protected PictureBox pictureBoxMinimize;
+        /// <summary>Logo in top left corner.</summary>
+        protected PictureBox pictureBoxLogo;
+        /// <summary>Image list for custom minimize button.</summary>
+        protected ImageList imageListMinimize;
+        /// <summary>Image list for custom restore button.</summary>
+        protected ImageList imageListRestore;
+        /// <summary>Image list for custom maximize button.</summary>
+        protected ImageList imageListMaximize;
+        /// <summary>Image list for custom close button.</summary>
+        protected ImageList imageListClose;
+        /// <summary>
+        /// Form title.
+        /// </summary>
+        protected Label labelCaption;
+        /// <summary>Container of other elements.</summary>
+        protected System.ComponentModel.IContainer components;
+
+        /// <summary>Yes when resizing is activated.</summary>
+        protected bool bResizeWindow;
+        /// <summary>Point where resizing started.</summary>
+        protected Point StartingPointResize;
+        /// <summary>Size before resize.</summary>
+        protected Size m_SizeBeforeResize;
+        /// <summary>Time of last form refresh.</summary>
+        protected System.DateTime m_LastRefresh;
+        /// <summary>Timer for checking status servers.</summary>
+        protected System.Timers.Timer m_StatusTimer;
+        /// <summary>Servers in this application.</summary>
+        protected System.Collections.ArrayList m_Servers;
+        /// <summary>Visible X close button.</summary>
+        protected bool m_ControlBox;
+        /// <summary>Support for moving.</summary>
+        protected GrabControl m_Grab;
+        #endregion
+
+        #region  <<< Construction and destruction - NO CHANGES!!! >>>><<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<
+        /// <summary>
+        /// Default constructor.
+        /// </summary>
+        public PridelioFormTemplate()
+        {
+            try
+            {
+                // Initialize components.
+                InitializeComponent();
+
+                // Turn off Windows control buttons.
+                m_ControlBox = false;
+
+                // Enable the mover.
+                m_Grab = new GrabControl(this);
+                m_Grab.AddControl(panelTop);
+                m_Grab.AddControl(labelCaption);
+                m_Grab.AddControl(pictureBoxLogo);
+
+                // Set working area.
+                Screen config = Screen.PrimaryScreen;
+                Rectangle rectWorkingArea = Screen.GetWorkingArea(this);
+                this.MaximizedBounds = rectWorkingArea;
+            }
+
+            catch (Exception)
+            {
+                base.Dispose(true);
+                throw;
+            }
+        }
+        #region <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<< Designer
+        /// <summary>
+        /// Determine if close box is visible.
+        /// </summary>
+        /// <value>True if visible, False otherwise.</value>
+        /// <returns>True if visible, False otherwise.</returns>
+        public bool ControlBox
+        {
+            set { m_ControlBox = value; pictureBoxClose.Visible = value; pictureBoxMaximize.Visible = value; pictureBoxMinimize.Visible = value; }
+            get { return m_ControlBox; }
+        }
+
+        /// <summary>
+        /// Sets display text for control title, form and icon.
+        /// </summary>
+        public string setText
+        {
+            set { labelCaption.Text = value; this.Text = value; }
+        }
+
+
+        /// <summary>
+        /// Handle message of interest.
+        /// </summary>
+        protected override void WndProc
+            (
+            ref Message m
+            )
+        {
+            switch (m.Msg)
+            {
+                case 0x001A:
+                    // Handle system task bar changes.
+                    if (m.WParam.ToInt32() == 0x002F)
+                    {
+                        Screen config = Screen.PrimaryScreen;
+                        Rectangle rectWorkingArea = Screen.GetWorkingArea(this);
+                        this.MaximizedBounds = rectWorkingArea;
+                    }
+                    break;
+            }
+            // Pass to custom handler.
+            base.WndProc(ref m);
+        }
+
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(
+            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean A_0
+            )
+        {
+            if (A_0)
+            {
+                try
+                {
+                    DisposeComponents();
+                }
+                finally
+                {
+                    base.Dispose(A_0);
+                }
+            }
+            else
+            {
+                base.Dispose(A_0);
+            }
+        }
+        /// <summary>Delegate for multicast of resizing property change.</summary>
+        public delegate int delegateResizingChanged(
+            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean a_Resizing
+        );
+        /// <summary>Event for resizing changes.</summary>
+        public event delegateResizingChanged eventResizingChanged;
+
+        /// <summary>Code to raise resizing property change event.</summary>
+        /// <param name="value0">New value.</param>
+        [System.Runtime.CompilerServices.SpecialName]
+        protected int raise_eventResizingChanged(
+            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean value0
+        )
+        {
+            delegateResizingChanged copy = eventResizingChanged;
+            return copy != null ? copy(value0) : 0;
+        }
+        protected System.Boolean ResizeWindow
+        {
+            get { return bResizeWindow; }
+            set
+            {
+                // Refresh before turning off resizing.
+                if (!value && bResizeWindow)
+                {
+                    base.Invalidate();  // No need to repaint child controls.
+                    base.Refresh();
+                }
+
+                // Set the new value and report it to receivers.
+                bResizeWindow = value;
+                raise_eventResizingChanged(value);
+            }
+        }
+        #endregion
+
+
+        /// <summary>
+        /// Provide region for rounded shape.
+        /// </summary>
+        protected void OnPaint(
+            object a_oOwner,
+            System.Windows.Forms.PaintEventArgs a_cPaintEvent
+            )
+        {
+            GraphicsPath cGraphics;
+            float fX;
+            float fY2;
+            float fY3;
+            float fY4;
+            double dWidth;
+            double dHeight;
+            double dX2;
+            float fWidth = Size.Width;
+            float fHeight = Size.Height;
+
+            // Set graphics object with smoothing.
+            a_cPaintEvent.Graphics.SmoothingMode = SmoothingMode.HighQuality;
+            cGraphics = new GraphicsPath();
+            dX2 = fWidth + 0.0;
+            dWidth = dX2 - 16.0;
+            cGraphics.AddLine(8, 0, (float)dWidth, 0); // Top left to top right
+            fX = (float)dWidth;
+            cGraphics.AddArc(fX, 0, 16, 16, 270, 90); // Top right 90 degree arc
+            dHeight = fHeight + 0.0;
+            fY3 = (float)(dHeight - 16.0);
+            fY4 = (float)dX2;
+            cGraphics.AddLine(fY4, 8, fY4, fY3); // Right top to bottom
+            cGraphics.AddArc(fX, fY3, 16, 16, 0, 90); // Bottom right 90 degree radius
+            fY2 = (float)dHeight;
+            cGraphics.AddLine(fX, fY2, 8, fY2); // Bottom right to left
+            cGraphics.AddArc(0, fY3, 16, 16, 90, 90); // Bottom left 90 degree radius
+            cGraphics.AddLine(0, fY3, 0, 8); // Bottom left to top left
+            cGraphics.AddArc(0, 0, 16, 16, 180, 90); // Top left 90 degree radius
+            cGraphics.CloseFigure(); // Close figure
+            this.Region = new Region(cGraphics);
+        }
+
+        #region <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<< Events
+
+        #region *** Control buttons ***
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxClose_Click(System.Object sender, System.EventArgs e)
+        {
+            pictureBoxClose.MouseLeave -= this.pictureBoxClose_MouseLeave;
+            Close();
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxClose_MouseDown(Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            pictureBoxClose.Image = imageListClose.Images[2];
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxClose_MouseEnter(System.Object sender, System.EventArgs e)
+        {
+            pictureBoxClose.Image = imageListClose.Images[1];
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxClose_MouseLeave(System.Object sender, System.EventArgs e)
+        {
+            pictureBoxClose.Image = imageListClose.Images[0];
+        }
+
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMinimize_Click(System.Object sender, System.EventArgs e)
+        {
+
+            // Hide this window.
+            WindowState = System.Windows.Forms.FormWindowState.Minimized;
+        }
+
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMinimize_MouseDown(Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            pictureBoxMinimize.Image = imageListMinimize.Images[2];
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMinimize_MouseEnter(System.Object sender, System.EventArgs e)
+        {
+            pictureBoxMinimize.Image = imageListMinimize.Images[1];
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMinimize_MouseLeave(System.Object sender, System.EventArgs e)
+        {
+            pictureBoxMinimize.Image = imageListMinimize.Images[0];
+        }
+
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMaximize_Click(System.Object sender, System.EventArgs e)
+        {
+            if (MaximizeBox)
+            {
+                // Based on window condition adjust style
+                if (WindowState == System.Windows.Forms.FormWindowState.Maximized)
+                {
+                    WindowState = System.Windows.Forms.FormWindowState.Normal;
+                }
+                else
+                {
+                    WindowState = System.Windows.Forms.FormWindowState.Maximized;
+                }
+
+                // Maintain state when not a mouse up on the button.
+                if (!pictureBoxMaximize.Equals(sender))
+                {
+                    // Set image per current window size.
+                    if (WindowState != System.Windows.Forms.FormWindowState.Maximized)
+                    {
+                        pictureBoxMaximize.Image = imageListMaximize.Images[0];
+                    }
+                    else
+                    {
+                        pictureBoxMaximize.Image = imageListRestore.Images[0];
+                    }
+                }
+                // Refresh regardless of state.
+                base.Invalidate();  // No need to repaint child controls.
+                base.Refresh();
+            }
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMaximize_MouseDown(Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+
+            // Set image per current window size.
+            if (WindowState != System.Windows.Forms.FormWindowState.Maximized)
+            {
+                pictureBoxMaximize.Image = imageListMaximize.Images[2];
+            }
+            else
+            {
+                pictureBoxMaximize.Image = imageListRestore.Images[2];
+            }
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMaximize_MouseLeave(System.Object sender, System.EventArgs e)
+        {
+
+            // Set image per current window size.
+            if (WindowState != System.Windows.Forms.FormWindowState.Maximized)
+            {
+                pictureBoxMaximize.Image = imageListMaximize.Images[0];
+            }
+            else
+            {
+                pictureBoxMaximize.Image = imageListRestore.Images[0];
+            }
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void pictureBoxMaximize_MouseEnter(System.Object sender, System.EventArgs e)
+        {
+
+            // Set image per current window size.
+            if (WindowState != System.Windows.Forms.FormWindowState.Maximized)
+            {
+                pictureBoxMaximize.Image = imageListMaximize.Images[1];
+            }
+            else
+            {
+                pictureBoxMaximize.Image = imageListRestore.Images[1];
+            }
+
+        }
+        #endregion
+
+        #region *** Resizing ***
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void panelCorner_MouseDown(System.Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            if (SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
+            {
+                if (e.Button == System.Windows.Forms.MouseButtons.Left)
+                {
+                    // Only trigger one message to own handler.
+                    if (ResizeWindow != true)
+                    {
+                        // Turn resizing on.
+                        ResizeWindow = true;
+                        // Record current point.
+                        Point cPoint = new Point(e.X, e.Y);
+                        StartingPointResize = cPoint;
+                        // Record current size.
+                        Size cSize = this.ClientSize;
+                        m_SizeBeforeResize = cSize;
+                    }
+                }
+            }
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void panelCorner_MouseMove(System.Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            bool bHorizontal;
+            bool bVertical;
+            System.DateTime takeTime = new DateTime();
+            bHorizontal = false;
+            bVertical = false;
+            if (SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
+            {
+                if (e.Button == System.Windows.Forms.MouseButtons.Left)
+                {
+                    if (ResizeWindow && WindowState != System.Windows.Forms.FormWindowState.Maximized)
+                    {
+                        takeTime = DateTime.Now;
+                        TimeSpan spanTime = takeTime - m_LastRefresh;
+                        // Don't refresh too often.
+                        if (spanTime.TotalMilliseconds >= 5)
+                        {
+                            // Orient resizing direction.
+                            if (sender == panelRight)
+                            {
+                                bHorizontal = true;
+                            }
+                            else if (sender == panelBottom)
+                            {
+                                bVertical = true;
+                            }
+                            else if (sender == panelCorner)
+                            {
+                                bHorizontal = true;
+                                bVertical = true;
+                            }
+
+                            Point cDiffPoint = new Point(
+                                bHorizontal ? e.X - StartingPointResize.X : 0,
+                                bVertical ? e.Y - StartingPointResize.Y : 0);
+                            Size cSize = new Size(cDiffPoint.X + this.Size.Width, cDiffPoint.Y + this.Size.Height);
+
+                            this.Size = cSize;
+                            this.Invalidate();  // No need to repaint child controls.
+                            this.Refresh();
+
+                            takeTime = DateTime.Now;
+                            m_LastRefresh = takeTime;
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>Event handler for an OnClick/Click event.</summary>
+        protected void panelCorner_MouseUp(System.Object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            if (SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
+            {
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+                ResizeWindow = false;
+            }
+        }
+        #endregion
+
+        #region *** Drawing ***
+        /// <summary>Event handler for drawing and painting.</summary>
+        protected void panelBottom_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+            Graphics g;
+            Panel cPanel;
+            float fWidth;
+            float fHeight;
+            Pen cPen;
+            float fOffset;
+            Color cColor = System.Drawing.Color.Black;
+
+            cPanel = sender as Panel;
+            fWidth = cPanel.Size.Width;
+            fHeight = cPanel.Size.Height;
+            g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+
+            // Draw line.
+            cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.2f));
+            fOffset = fHeight - 1;
+            g.DrawLine(cPen, 0, fOffset, fWidth, fOffset);
+
+            // Draw bottom left arc.
+            g.DrawArc(cPen, 0, fHeight - 16, 16, 16, 90, 45);
+        }
+
+        /// <summary>Event handler for drawing and painting.</summary>
+        protected void panelCorner_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+            GraphicsPath cGraphics;
+            float fWidth;
+            float fHeight;
+            int iX;
+            int iY;
+            Graphics g;
+            float fOffset;
+            Pen cPen;
+            float fOffset2;
+            System.Windows.Forms.Panel cPanel;
+            float fTemp;
+            int iTemp;
+            Color cColor;
+            Point cPoint1, cPoint2, cPoint3, cPoint4, cPoint5, cPoint6, cPoint7, cPoint8;
+            Rectangle cRect;
+            int iTemp2, iTemp3;
+            Size cSize, cSize2, cSize3;
+
+            cPanel = sender as System.Windows.Forms.Panel;
+            cSize3 = cPanel.Size;
+            fWidth = cSize3.Width;
+            cSize2 = cPanel.Size;
+            fHeight = cSize2.Height;
+            cSize = panelRight.Size;
+            fOffset2 = (float)(fWidth - (float)(cSize.Width));
+
+            g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+            cGraphics = new GraphicsPath();
+            iTemp3 = (int)(fOffset2 * 2); // width of square.
+            iTemp2 = (int)(0 - fOffset2);
+            cRect = new Rectangle(iTemp2, iTemp2, iTemp3, iTemp3);
+            cGraphics.AddArc(cRect, 0, 90);
+            iY = (int)(double)fHeight;
+            cPoint8 = new Point(-1, iY);
+            iTemp = (int)(double)fOffset2;
+            cPoint7 = new Point(-1, iTemp);
+            cGraphics.AddLine(cPoint7, cPoint8); // Left side
+            iX = (int)(double)fWidth;
+            cPoint6 = new Point(iX, iY);
+            cPoint5 = new Point(-1, iY);
+            cGraphics.AddLine(cPoint5, cPoint6); // Bottom
+            cPoint4 = new Point(iX, -1);
+            cPoint3 = new Point(iX, iY);
+            cGraphics.AddLine(cPoint3, cPoint4); // Right side
+            cPoint2 = new Point(iTemp, -1);
+            cPoint1 = new Point(iX, -1);
+            cGraphics.AddLine(cPoint1, cPoint2); // Top
+            cGraphics.CloseFigure();
+            panelCorner.Region = new Region(cGraphics);
+
+
+            // Outside.
+            cColor = System.Drawing.Color.Black;
+            cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.2f));
+            fTemp = fWidth - 1;
+            g.DrawLine(cPen, fTemp, 0, fTemp, fHeight);
+            g.DrawArc(cPen, (float)(fWidth - 16 - 0.2), (float)(fHeight - 16 - 0.2), 15.8f, 15.8f, 0, 90);
+            fOffset = fHeight - 1;
+            g.DrawLine(cPen, -1, fOffset, fWidth, fOffset);
+        }
+
+        /// <summary>Event handler for drawing and painting.</summary>
+        protected void panelTop_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+            Graphics g;
+            Pen cPen;
+            Panel cPanel;
+            float fWidth;
+            float fHeight;
+            Pen cPen2;
+            float fOffset;
+            float fOffset2;
+            Color cColor;
+            Color cColor2;
+
+            cPanel = sender as Panel;
+            Size CSize = cPanel.Size;
+            fWidth = CSize.Width;
+            fHeight = cPanel.Size.Height;
+            g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+
+            // Left and top lines.
+            cColor = System.Drawing.Color.White;
+            cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.4f));
+            g.DrawLine(cPen, 0, fHeight, 0, 0);
+            g.DrawLine(cPen, 0, 0, fWidth, 0);
+
+            // Top corners.
+            fOffset2 = fWidth - 16;
+
+            g.DrawArc(cPen, fOffset2, 0, 16, 16, 270, 45);
+            g.DrawArc(cPen, 0, 0, 16, 16, 180, 90);
+
+            // Outside.
+            cColor2 = System.Drawing.Color.Black;
+            cPen2 = new Pen(Module1.MixColor(cPanel.BackColor, cColor2, 0.2f));
+            fOffset = fWidth - 1;
+            g.DrawLine(cPen2, fOffset, 0, fOffset, fHeight);
+            g.DrawArc(cPen2, fOffset2, 0, 16, 16, 315, 45);
+        }
+
+        /// <summary>Event handler for drawing and painting.</summary>
+        protected void panelRight_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+            Panel cPanel;
+            Graphics g;
+            Pen cPen;
+            float fWidth;
+            float fHeight;
+            float fOffset;
+            Color cColor = System.Drawing.Color.Black;
+
+            cPanel = sender as Panel;
+            fWidth = cPanel.Size.Width;
+            fHeight = cPanel.Size.Height;
+            g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+
+            // Outside.
+            cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.2f));
+            fOffset = (float)(fWidth - 1);
+            g.DrawLine(cPen, fOffset, 0, fOffset, fHeight);
+        }
+
+        /// <summary>Event handler for drawing and painting.</summary>
+        protected void panelLeft_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+            Graphics g;
+            Panel cPanel;
+            Pen cPen;
+            float fHeight;
+            Color cColor;
+            Size cSize;
+            cPanel = sender as Panel;
+            cSize = cPanel.Size;
+            fHeight = cSize.Height;
+            g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+
+            // Left line.
+            cColor = System.Drawing.Color.White;
+            cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.4f));
+            g.DrawLine(cPen, 0, 0, 0, fHeight);
+
+            // Bottom left corner.
+            Size cSize3 = panelBottom.Size;
+            g.DrawArc(cPen, 0, (float)(cSize3.Height + ((float)(fHeight - 16))), 16, 16, 135, 45);
+        }
+
+        /// <summary>Event handler for drawing and painting.</summary>
+        protected void pictureBoxLogo_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+            GraphicsPath cGraphics;
+            Size cSize;
+            float fWidth = pictureBoxLogo.Size.Width;
+            float fHeight;
+            cSize = pictureBoxLogo.Size;
+            fHeight = cSize.Height;
+            e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
+            cGraphics = new GraphicsPath();
+
+            // Reduce points used for curvature.
+            fWidth = fWidth - 45;
+            fHeight = fHeight - 2;
+
+            cGraphics.AddLine(16, 6, fWidth, 6);
+            cGraphics.AddLine(fWidth, 6, fWidth, fHeight);
+            cGraphics.AddLine(fWidth, fHeight, 8, fHeight);
+            cGraphics.AddLine(8, fHeight, 8, 14);
+            cGraphics.AddArc(8, 6, 16, 16, 180, 90);
+            cGraphics.CloseFigure();
+            pictureBoxLogo.Region = new Region(cGraphics);
+        }
+        #endregion
+        #endregion
+        #endregion
+        #region  <<< Deal with server >>>
+        /// <summary>
+        /// Clean up any resources being used if applicable.
+        /// </summary>
+        private void DisposeComponents(
+            )
+        {
+            if (components != null)
+            {   // Clean up any resources being used if applicable.
+                components.Dispose();
+            }
+            // Prevent unloading.
+            System.GC.KeepAlive(this);
+        }
+
+
+        /// <summary>
+        /// Get the brand.
+        /// </summary>
+        /// <returns>Custom or Pridelio brand.</returns>
+        private string GetBrand()
+        {
+            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Pridelio\Shared Components\ClassroomChanger");
+            string strValue;
+            // Read brand.
+            if (key != null)
+            {
+                strValue = key.GetValue("InstalledProduct", "") as string;
+            }
+            else
+            {
+                strValue = "";
+            }
+            // Prevent unloading.
+            System.GC.KeepAlive(this);
+            return strValue;
+        }
+        #endregion
+        /// <summary>
+        /// Get initialized.
+        /// </summary>
+        protected void InitializeComponent(
+)
+        {
+            this.components = new System.ComponentModel.Container();
+            this.panelBottom = new System.Windows.Forms.Panel();
+            this.panelCorner = new System.Windows.Forms.Panel();
+            this.panelRight = new System.Windows.Forms.Panel();
+            this.panelLeft = new System.Windows.Forms.Panel();
+            this.panelTop = new System.Windows.Forms.Panel();
+            this.labelCaption = new System.Windows.Forms.Label();
+            this.pictureBoxMaximize = new System.Windows.Forms.PictureBox();
+            this.pictureBoxClose = new System.Windows.Forms.PictureBox();
+            this.pictureBoxMinimize = new System.Windows.Forms.PictureBox();
+            this.pictureBoxLogo = new System.Windows.Forms.PictureBox();
+            this.imageListMinimize = new System.Windows.Forms.ImageList(this.components);
+            this.imageListRestore = new System.Windows.Forms.ImageList(this.components);
+            this.imageListMaximize = new System.Windows.Forms.ImageList(this.components);
+            this.imageListClose = new System.Windows.Forms.ImageList(this.components);
+        }
+
+        /// <summary>
+        /// Lay out the form elements.
+        /// </summary>
+        protected void InitializeComponents()
+        {
+            bool bTrue = true;
+            System.Resources.ResourceManager cResources = new System.Resources.ResourceManager(typeof(PridelioFormTemplate));
+            panelTop.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // panelBottom
+            // 
+            this.panelBottom.Anchor = ((AnchorStyles)(((AnchorStyles.Bottom | AnchorStyles.Left)
+                        | AnchorStyles.Right)));
+            this.panelBottom.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(196)))), ((int)(((byte)(59)))));
+            if (this.SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
+                this.panelBottom.Cursor = System.Windows.Forms.Cursors.SizeNS;
+            this.panelBottom.Location = new System.Drawing.Point(0, this.ClientSize.Height - 4);
+            this.panelBottom.Name = "panelBottom";
+            this.panelBottom.Size = new System.Drawing.Size(this.ClientSize.Width - 16, 4);
+            this.panelBottom.TabIndex = 13;
+            this.panelBottom.Paint += new System.Windows.Forms.PaintEventHandler(this.panelBottom_Paint);
+            this.panelBottom.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseUp);
+            this.panelBottom.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseMove);
+            this.panelBottom.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseDown);
+            // 
+            // panelCorner
+            // 
+            this.panelCorner.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            this.panelCorner.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(196)))), ((int)(((byte)(59)))));
+            if (this.SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
+                this.panelCorner.Cursor = System.Windows.Forms.Cursors.SizeNWSE;
+            this.panelCorner.Location = new System.Drawing.Point(this.ClientSize.Width - 16, this.ClientSize.Height - 16);
+            this.panelCorner.Name = "panelCorner";
+            this.panelCorner.Size = new System.Drawing.Size(16, 16);
+            this.panelCorner.TabIndex = 12;
+            this.panelCorner.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseUp);
+            this.panelCorner.Paint += new System.Windows.Forms.PaintEventHandler(this.panelCorner_Paint);
+            this.panelCorner.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseMove);
+            this.panelCorner.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseDown);
+            // 
+            // panelRight
+            // 
+            this.panelRight.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom)
+                        | AnchorStyles.Right)));
+            this.panelRight.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(196)))), ((int)(((byte)(59)))));
+            if (this.SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
+                this.panelRight.Cursor = System.Windows.Forms.Cursors.SizeWE;
+            this.panelRight.Location = new System.Drawing.Point(this.ClientSize.Width - 4, 40);
+            this.panelRight.Name = "panelRight";
+            this.panelRight.Size = new System.Drawing.Size(4, this.ClientSize.Height - 56);
+            this.panelRight.TabIndex = 11;
+            this.panelRight.Paint += new System.Windows.Forms.PaintEventHandler(this.panelRight_Paint);
+            this.panelRight.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseUp);
+            this.panelRight.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseMove);
+            this.panelRight.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panelCorner_MouseDown);
+            // 
+            // panelLeft
+            // 
+            this.panelLeft.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom)
+                        | AnchorStyles.Left)));
+            this.panelLeft.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(229)))), ((int)(((byte)(240)))), ((int)(((byte)(250)))));
+            this.panelLeft.Location = new System.Drawing.Point(0, 40);
+            this.panelLeft.Name = "panelLeft";
+            this.panelLeft.Size = new System.Drawing.Size(4, this.ClientSize.Height - 44);
+            this.panelLeft.TabIndex = 0;
+            this.panelLeft.Paint += new System.Windows.Forms.PaintEventHandler(this.panelLeft_Paint);
+            // 
+            // panelTop
+            // 
+            this.panelTop.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left)
+                        | AnchorStyles.Right)));
+            this.panelTop.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(196)))), ((int)(((byte)(59)))));
+            this.panelTop.Controls.Add(this.labelCaption);
+            if (MaximizeBox == bTrue) this.panelTop.Controls.Add(this.pictureBoxMaximize);
+            this.panelTop.Controls.Add(this.pictureBoxClose);
+            if (MinimizeBox == bTrue) this.panelTop.Controls.Add(this.pictureBoxMinimize);
+            this.panelTop.Controls.Add(this.pictureBoxLogo);
+            this.panelTop.Location = new System.Drawing.Point(0, 0);
+            this.panelTop.Name = "panelTop";
+            this.panelTop.Size = new System.Drawing.Size(this.ClientSize.Width, 40);
+            this.panelTop.TabIndex = 10;
+            this.panelTop.Paint += new System.Windows.Forms.PaintEventHandler(this.panelTop_Paint);
+            this.panelTop.DoubleClick += new System.EventHandler(this.pictureBoxMaximize_Click);
+            // 
+            // labelCaption
+            // 
+            this.labelCaption.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left)
+                        | AnchorStyles.Right)));
+            this.labelCaption.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold);
+            this.labelCaption.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            Point cLoc0 = new Point(0, 0);
+            Size cSize0 = new Size(188, 38);
+            this.labelCaption.Location = new System.Drawing.Point(cSize0.Width - 32, cLoc0.Y + 14);
+            this.labelCaption.Name = "labelCaption";
+            this.labelCaption.Size = new System.Drawing.Size(this.ClientSize.Width - 69 - cSize0.Width, 16);
+            this.labelCaption.TabIndex = 13;
+            this.labelCaption.DoubleClick += new System.EventHandler(this.pictureBoxMaximize_Click);
+            // 
+            // pictureBoxMaximize
+            // 
+            this.pictureBoxMaximize.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.pictureBoxMaximize.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxMaximize.Image")));
+            this.pictureBoxMaximize.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.pictureBoxMaximize.Location = new System.Drawing.Point(0 + this.ClientSize.Width - 47, 0 + 13);
+            this.pictureBoxMaximize.Name = "pictureBoxMaximize";
+            this.pictureBoxMaximize.Size = new System.Drawing.Size(19, 16);
+            this.pictureBoxMaximize.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.pictureBoxMaximize.TabIndex = 12;
+            this.pictureBoxMaximize.TabStop = false;
+            this.pictureBoxMaximize.Click += new System.EventHandler(this.pictureBoxMaximize_Click);
+            this.pictureBoxMaximize.MouseEnter += new System.EventHandler(this.pictureBoxMaximize_MouseEnter);
+            this.pictureBoxMaximize.MouseLeave += new System.EventHandler(this.pictureBoxMaximize_MouseLeave);
+            this.pictureBoxMaximize.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBoxMaximize_MouseDown);
+            // 
+            // pictureBoxClose
+            // 
+            this.pictureBoxClose.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.pictureBoxClose.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxClose.Image")));
+            this.pictureBoxClose.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.pictureBoxClose.Location = new System.Drawing.Point(0 + this.ClientSize.Width - 25, 0 + 13);
+            this.pictureBoxClose.Name = "pictureBoxClose";
+            this.pictureBoxClose.Size = new System.Drawing.Size(19, 16);
+            this.pictureBoxClose.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.pictureBoxClose.TabIndex = 11;
+            this.pictureBoxClose.TabStop = false;
+            this.pictureBoxClose.Click += new System.EventHandler(this.pictureBoxClose_Click);
+            this.pictureBoxClose.MouseEnter += new System.EventHandler(this.pictureBoxClose_MouseEnter);
+            this.pictureBoxClose.MouseLeave += new System.EventHandler(this.pictureBoxClose_MouseLeave);
+            this.pictureBoxClose.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBoxClose_MouseDown);
+            // 
+            // pictureBoxMinimize
+            // 
+            this.pictureBoxMinimize.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.pictureBoxMinimize.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxMinimize.Image")));
+            this.pictureBoxMinimize.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.pictureBoxMinimize.Location = new System.Drawing.Point(0 + this.ClientSize.Width - 69, 0 + 13);
+            this.pictureBoxMinimize.Name = "pictureBoxMinimize";
+            this.pictureBoxMinimize.Size = new System.Drawing.Size(19, 16);
+            this.pictureBoxMinimize.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.pictureBoxMinimize.TabIndex = 9;
+            this.pictureBoxMinimize.TabStop = false;
+            this.pictureBoxMinimize.Click += new System.EventHandler(this.pictureBoxMinimize_Click);
+            this.pictureBoxMinimize.MouseEnter += new System.EventHandler(this.pictureBoxMinimize_MouseEnter);
+            this.pictureBoxMinimize.MouseLeave += new System.EventHandler(this.pictureBoxMinimize_MouseLeave);
+            this.pictureBoxMinimize.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBoxMinimize_MouseDown);
+            // 
+            // pictureBoxLogo
+            // 
+            if (GetBrand() == "FTE")
+            {
+                this.pictureBoxLogo.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxLogoCyreTec.Image")));
+            }
+            else
+            {
+                this.pictureBoxLogo.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxLogo.Image")));
+            }
+            this.pictureBoxLogo.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            Point cLoc = new Point(0, 0);
+            Point cLoc2 = new Point(0, 0);
+            this.pictureBoxLogo.Location = new System.Drawing.Point(cLoc2.X + 5, cLoc.Y + 8);
+            this.pictureBoxLogo.Name = "pictureBoxLogo";
+            this.pictureBoxLogo.Size = new System.Drawing.Size(188, 38);
+            this.pictureBoxLogo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.pictureBoxLogo.TabIndex = 1;
+            this.pictureBoxLogo.TabStop = false;
+            this.pictureBoxLogo.Visible = true;
+            this.pictureBoxLogo.Paint += new System.Windows.Forms.PaintEventHandler(this.pictureBoxLogo_Paint);
+            // 
+            // imageListMinimize
+            // 
+            this.imageListMinimize.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
+            Size _size1 = new Size(19, 16);
+            this.imageListMinimize.ImageSize = _size1;
+            this.imageListMinimize.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListMinimize.ImageStream")));
+            Color _color16 = Color.Transparent;
+            this.imageListMinimize.TransparentColor = _color16;
+            // 
+            // imageListRestore
+            // 
+            this.imageListRestore.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
+            Size _size2 = new Size(19, 16);
+            this.imageListRestore.ImageSize = _size2;
+            this.imageListRestore.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListRestore.ImageStream")));
+            Color _color17 = Color.Transparent;
+            this.imageListRestore.TransparentColor = _color17;
+            // 
+            // imageListMaximize
+            // 
+            this.imageListMaximize.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
+            Size _size3 = new Size(19, 16);
+            this.imageListMaximize.ImageSize = _size3;
+            this.imageListMaximize.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListMaximize.ImageStream")));
+            Color _color18 = Color.Transparent;
+            this.imageListMaximize.TransparentColor = _color18;
+            // 
+            // imageListClose
+            // 
+            this.imageListClose.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
+            Size _size4 = new Size(19, 16);
+            this.imageListClose.ImageSize = _size4;
+            this.imageListClose.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListClose.ImageStream")));
+            Color _color20 = Color.Transparent;
+            this.imageListClose.TransparentColor = _color20;
+            // 
+            // PridelioFormTemplate
+            // 
+            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(229)))), ((int)(((byte)(240)))), ((int)(((byte)(250)))));
+            this.Controls.Add(this.panelBottom);
+            this.Controls.Add(this.panelCorner);
+            this.Controls.Add(this.panelRight);
+            this.Controls.Add(this.panelLeft);
+            this.Controls.Add(this.panelTop);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.Name = "PridelioFormTemplate";
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.OnPaint);
+            this.panelTop.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+    }
+}
