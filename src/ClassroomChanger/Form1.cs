@@ -94,7 +94,7 @@ namespace ClassroomChanger
 
 		public virtual void InitializeStrings()
 		{
-			this.Text = Strings.Get("MAIN_CAPTION", "Classroom changer");
+			setText = Strings.Get("MAIN_CAPTION", "Classroom changer");
 			labelInfo.Text = Strings.Get("MAIN_INFO_NAME", "Fill in the name of that classroom which this computer will be using");
 			buttonApply.Text = Strings.Get("BTN_APPLY", "Apply");
 			GC.KeepAlive( this );

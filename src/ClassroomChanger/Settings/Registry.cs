@@ -78,6 +78,7 @@ namespace ClassroomChanger.Settings
 			}
 
 			key.SetValue( a_Key, a_Value );
+			key.Close();
 		}
 
 		public static void SetInt( string a_Path, string a_Key, int a_Value )
