@@ -90,7 +90,7 @@ namespace ClassroomChanger
 		{
 			m_Culture = a_CultureId;
 			string id = "ClassroomChangerLanguage." + a_CultureId;
-			m_Res = ResourceManager.CreateFileBasedResourceManager( id, ".\\", null );
+			m_Res = ResourceManager.CreateFileBasedResourceManager( id, ".\\Localization\\", null );
 			GC.KeepAlive( this );
 		}
 	}
