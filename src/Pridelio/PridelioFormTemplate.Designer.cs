@@ -239,6 +239,7 @@ namespace Pridelio
             cGraphics.AddArc(0, 0, 16, 16, 180, 90); // Top left 90 degree radius
             cGraphics.CloseFigure(); // Close figure
             this.Region = new Region(cGraphics);
+            cGraphics.Dispose();
         }
 
         #region <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<< Events
@@ -477,6 +478,7 @@ namespace Pridelio
 
             // Draw bottom left arc.
             g.DrawArc(cPen, 0, fHeight - 16, 16, 16, 90, 45);
+            cPen.Dispose();
         }
 
         /// <summary>Event handler for drawing and painting.</summary>
@@ -532,6 +534,7 @@ namespace Pridelio
             cGraphics.AddLine(cPoint1, cPoint2); // Top
             cGraphics.CloseFigure();
             panelCorner.Region = new Region(cGraphics);
+            cGraphics.Dispose();
 
 
             // Outside.
@@ -542,6 +545,7 @@ namespace Pridelio
             g.DrawArc(cPen, (float)(fWidth - 16 - 0.2), (float)(fHeight - 16 - 0.2), 15.8f, 15.8f, 0, 90);
             fOffset = fHeight - 1;
             g.DrawLine(cPen, -1, fOffset, fWidth, fOffset);
+            cPen.Dispose();
         }
 
         /// <summary>Event handler for drawing and painting.</summary>
@@ -583,6 +587,8 @@ namespace Pridelio
             fOffset = fWidth - 1;
             g.DrawLine(cPen2, fOffset, 0, fOffset, fHeight);
             g.DrawArc(cPen2, fOffset2, 0, 16, 16, 315, 45);
+            cPen.Dispose();
+            cPen2.Dispose();
         }
 
         /// <summary>Event handler for drawing and painting.</summary>
@@ -606,6 +612,7 @@ namespace Pridelio
             cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.2f));
             fOffset = (float)(fWidth - 1);
             g.DrawLine(cPen, fOffset, 0, fOffset, fHeight);
+            cPen.Dispose();
         }
 
         /// <summary>Event handler for drawing and painting.</summary>
@@ -631,6 +638,7 @@ namespace Pridelio
             // Bottom left corner.
             Size cSize3 = panelBottom.Size;
             g.DrawArc(cPen, 0, (float)(cSize3.Height + ((float)(fHeight - 16))), 16, 16, 135, 45);
+            cPen.Dispose();
         }
 
         /// <summary>Event handler for drawing and painting.</summary>
@@ -656,6 +664,7 @@ namespace Pridelio
             cGraphics.AddArc(8, 6, 16, 16, 180, 90);
             cGraphics.CloseFigure();
             pictureBoxLogo.Region = new Region(cGraphics);
+            cGraphics.Dispose();
         }
         #endregion
         #endregion
@@ -688,6 +697,7 @@ namespace Pridelio
             if (key != null)
             {
                 strValue = key.GetValue("InstalledProduct", "") as string;
+                key.Close();
             }
             else
             {

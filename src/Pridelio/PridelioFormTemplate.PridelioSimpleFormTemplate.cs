@@ -59,8 +59,8 @@ namespace Pridelio
 		private void cu() { if( components != null ) ((IDisposable)components).Dispose(); GC.KeepAlive( this ); }
 
 		/// <summary>
-		/// Shifts every control in the tree by (x, y), including nested children inside their own
-		/// parent. The form itself is not moved.
+		/// Shifts the form's own controls by (x, y); nested children move with their parent. The
+		/// form itself is not moved.
 		/// </summary>
 		private void MoveControls( Control a_Control, int x, int y )
 		{
@@ -75,7 +75,7 @@ namespace Pridelio
 				while( en.MoveNext() );
 			}
 
-			if( a_Control != this )
+			if( a_Control.Parent == this )
 			{
 				Point newLoc = new Point( a_Control.Location.X + x, a_Control.Location.Y + y );
 				a_Control.Location = newLoc;
@@ -101,9 +101,9 @@ namespace Pridelio
 			this.panelTop.SuspendLayout();
 			this.SuspendLayout();
 			this.FormBorderStyle = FormBorderStyle.None;
-			// A zero MaximumSize means no limit, so it grows only when set. For example, 400x140
-			// becomes 400x164.
-			if (this.MaximumSize.Height != 0 && this.MaximumSize.Width != 0) this.MaximumSize = new Size( this.MaximumSize.Width, this.MaximumSize.Height + 24 );
+			// A zero MaximumSize height means no limit, so it grows only when set. For example,
+			// 400x140 becomes 400x164.
+			if (this.MaximumSize.Height != 0) this.MaximumSize = new Size( this.MaximumSize.Width, this.MaximumSize.Height + 24 );
 			this.ClientSize = new Size( ClientSize.Width, ClientSize.Height + 24 );
 			this.MinimumSize = new Size( this.MinimumSize.Width, this.MinimumSize.Height + 24 );
 			// Runs before panelBorder is added, so the strip itself stays at the top.

@@ -56,13 +56,19 @@ namespace ClassroomChanger.Tests
 		private class SimpleForm : PridelioSimpleFormTemplate
 		{
 			public Button Button = new Button();
+			public Panel Group = new Panel();
+			public Label Inner = new Label();
 
-			public SimpleForm()
+			public SimpleForm( Size a_MaximumSize )
 			{
 				Button.Location = new Point( 10, 10 );
 				Controls.Add( Button );
+				Inner.Location = new Point( 5, 5 );
+				Group.Controls.Add( Inner );
+				Group.Location = new Point( 10, 40 );
+				Controls.Add( Group );
 				ClientSize = new Size( 200, 100 );
-				MaximumSize = new Size( 400, 300 );
+				MaximumSize = a_MaximumSize;
 				InitializeComponents();
 				Text = "Simple";
 			}
@@ -108,12 +114,21 @@ namespace ClassroomChanger.Tests
 		[Fact]
 		public void SimpleFrameMovesTheControlsBelowItsStrip()
 		{
-			using( SimpleForm form = new SimpleForm() )
+			using( SimpleForm form = new SimpleForm( new Size( 400, 300 ) ) )
 			{
 				Assert.Equal( new Point( 10, 34 ), form.Button.Location );
+				// A nested control moves with its parent and keeps its place inside it.
+				Assert.Equal( new Point( 10, 64 ), form.Group.Location );
+				Assert.Equal( new Point( 5, 5 ), form.Inner.Location );
 				Assert.Equal( new Size( 200, 124 ), form.ClientSize );
 				Assert.Equal( new Size( 400, 324 ), form.MaximumSize );
 				Assert.Equal( "Simple", TestSupport.Find<Label>( form, "labelTitle" ).Text );
+			}
+
+			// A maximum height alone grows as well; the width stays unlimited.
+			using( SimpleForm form = new SimpleForm( new Size( 0, 300 ) ) )
+			{
+				Assert.Equal( new Size( 0, 324 ), form.MaximumSize );
 			}
 		}
 

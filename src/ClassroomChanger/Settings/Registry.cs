@@ -49,7 +49,10 @@ namespace ClassroomChanger.Settings
 			string str;
 			RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( a_Path );
 			if( key != null )
+			{
 				str = key.GetValue( a_Key, a_DefaultValue ) as string;
+				key.Close();
+			}
 			else
 				str = a_DefaultValue;
 
@@ -94,6 +97,7 @@ namespace ClassroomChanger.Settings
 			}
 
 			key.SetValue( a_Key, a_Value );
+			key.Close();
 		}
 	}
 }
