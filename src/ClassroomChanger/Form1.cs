@@ -85,10 +85,10 @@ namespace ClassroomChanger
 		/// Clean up any resources being used.
 		/// </summary>
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-		protected override void Dispose( bool A_0 ) { if( A_0 ) {try { ct(); } finally { base.Dispose( true ); } } else base.Dispose( false );
+		protected override void Dispose( bool a_Disposing ) { if( a_Disposing ) {try { DisposeComponents(); } finally { base.Dispose( true ); } } else base.Dispose( false );
 		}
 
-		private void ct() { if( components != null ) components.Dispose(); GC.SuppressFinalize( this ); }
+		private void DisposeComponents() { if( components != null ) components.Dispose(); GC.SuppressFinalize( this ); }
 
 		#region ILocalizable Members
 
@@ -198,20 +198,20 @@ namespace ClassroomChanger
 		private void FillCrossroadList()
 		{
 			// Create a new Finder
-			Roundabout.Finder Finder = new Roundabout.Finder();
-			Finder.Run = true;
+			Roundabout.Finder finder = new Roundabout.Finder();
+			finder.Run = true;
 
 			// Wait for Finder to retrieve data
 			System.Threading.Thread.Sleep(2000);
 
-			Roundabout.Finder.LookupItem[] serverList = Finder.GetServerList();
+			Roundabout.Finder.LookupItem[] serverList = finder.GetServerList();
 
 			for(int i=0;i < serverList.Length;i++)
 			{
 				comboName.Items.Add(serverList[i].Name);
 			}
 
-			Finder.Run = false;
+			finder.Run = false;
 			GC.KeepAlive(this);
 		}
 		#endregion
@@ -234,23 +234,23 @@ namespace ClassroomChanger
 			string str = "";
 
 			// Read Crossroad address from registry
-			string address_Inner = Settings.Registry.GetStr( Settings.Registry.REG_TUTOR(), Settings.Registry.REG_TUTOR_SERVERNAME, Settings.Registry.REG_XRD_INVALID_NAME);
-			string address_Outer = Settings.Registry.GetStr( Settings.Registry.REG_STUDENT(), Settings.Registry.REG_STUDENT_SERVERNAME, Settings.Registry.REG_XRD_INVALID_NAME);
+			string address_Tutor = Settings.Registry.GetStr( Settings.Registry.REG_TUTOR(), Settings.Registry.REG_TUTOR_SERVERNAME, Settings.Registry.REG_XRD_INVALID_NAME);
+			string address_Student = Settings.Registry.GetStr( Settings.Registry.REG_STUDENT(), Settings.Registry.REG_STUDENT_SERVERNAME, Settings.Registry.REG_XRD_INVALID_NAME);
 			string address_Round = Settings.Registry.GetStr( Settings.Registry.REG_ROUNDABOUT(), Settings.Registry.REG_ROUND_SERVERNAME, Settings.Registry.REG_XRD_INVALID_NAME);			
 
 			SetRound = false;
 			SetStudent = SetRound;
 			SetTutor = SetRound;
 			
-			if(!address_Inner.Equals(Settings.Registry.REG_XRD_INVALID_NAME))
+			if(!address_Tutor.Equals(Settings.Registry.REG_XRD_INVALID_NAME))
 			{
 				SetTutor = true;
-				str = address_Inner;
+				str = address_Tutor;
 			}
-			if(!address_Outer.Equals(Settings.Registry.REG_XRD_INVALID_NAME))
+			if(!address_Student.Equals(Settings.Registry.REG_XRD_INVALID_NAME))
 			{
 				SetStudent = true;
-				str = address_Outer;
+				str = address_Student;
 			}
 
 			if(!address_Round.Equals(Settings.Registry.REG_XRD_INVALID_NAME))
@@ -276,7 +276,7 @@ namespace ClassroomChanger
 			string name;
 
 			progressRestart.Value = 0;
-			bool tutorRunning = false, studentRunning = false, roundabaoutRuning = false;
+			bool tutorRunning = false, studentRunning = false, roundaboutRunning = false;
 
 			// Stored upper-case, matching what ReadAddress shows.
 			if(comboName.Visible)
@@ -306,12 +306,12 @@ namespace ClassroomChanger
 
 				if(SetRound)
 				{
-					roundabaoutRuning = Module1.IsProcessRunning("StudyServer");
+					roundaboutRunning = Module1.IsProcessRunning("StudyServer");
 				}
 
 				string infoText = Strings.Get( "MAIN_INFO_SUCCESS", "Classroom name changed succesfully!" );
 
-				if(roundabaoutRuning)
+				if(roundaboutRunning)
 				{
 					ArrayList services = new ArrayList();
 					

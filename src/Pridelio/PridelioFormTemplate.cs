@@ -144,10 +144,10 @@ namespace Pridelio
         /// Clean up any resources being used.
         /// </summary>
         protected override void Dispose(
-            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean A_0
+            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean a_Disposing
             )
         {
-            if (A_0)
+            if (a_Disposing)
             {
                 try
                 {
@@ -155,12 +155,12 @@ namespace Pridelio
                 }
                 finally
                 {
-                    base.Dispose(A_0);
+                    base.Dispose(a_Disposing);
                 }
             }
             else
             {
-                base.Dispose(A_0);
+                base.Dispose(a_Disposing);
             }
         }
         /// <summary>Delegate for multicast of resizing property change.</summary>
@@ -171,14 +171,14 @@ namespace Pridelio
         public event delegateResizingChanged eventResizingChanged;
 
         /// <summary>Code to raise resizing property change event.</summary>
-        /// <param name="value0">New value.</param>
+        /// <param name="a_Resizing">New value.</param>
         [System.Runtime.CompilerServices.SpecialName]
         protected int raise_eventResizingChanged(
-            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean value0
+            [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean a_Resizing
         )
         {
             delegateResizingChanged copy = eventResizingChanged;
-            return copy != null ? copy(value0) : 0;
+            return copy != null ? copy(a_Resizing) : 0;
         }
         protected System.Boolean ResizeWindow
         {
@@ -208,7 +208,7 @@ namespace Pridelio
             System.Windows.Forms.PaintEventArgs a_cPaintEvent
             )
         {
-            GraphicsPath cGraphics;
+            GraphicsPath cPath;
             float fX;
             float fY2;
             float fY3;
@@ -221,25 +221,25 @@ namespace Pridelio
 
             // Set graphics object with smoothing.
             a_cPaintEvent.Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            cGraphics = new GraphicsPath();
+            cPath = new GraphicsPath();
             dX2 = fWidth + 0.0;
             dWidth = dX2 - 16.0;
-            cGraphics.AddLine(8, 0, (float)dWidth, 0); // Top left to top right
+            cPath.AddLine(8, 0, (float)dWidth, 0); // Top left to top right
             fX = (float)dWidth;
-            cGraphics.AddArc(fX, 0, 16, 16, 270, 90); // Top right 90 degree arc
+            cPath.AddArc(fX, 0, 16, 16, 270, 90); // Top right 90 degree arc
             dHeight = fHeight + 0.0;
             fY3 = (float)(dHeight - 16.0);
             fY4 = (float)dX2;
-            cGraphics.AddLine(fY4, 8, fY4, fY3); // Right top to bottom
-            cGraphics.AddArc(fX, fY3, 16, 16, 0, 90); // Bottom right 90 degree radius
+            cPath.AddLine(fY4, 8, fY4, fY3); // Right top to bottom
+            cPath.AddArc(fX, fY3, 16, 16, 0, 90); // Bottom right 90 degree radius
             fY2 = (float)dHeight;
-            cGraphics.AddLine(fX, fY2, 8, fY2); // Bottom right to left
-            cGraphics.AddArc(0, fY3, 16, 16, 90, 90); // Bottom left 90 degree radius
-            cGraphics.AddLine(0, fY3, 0, 8); // Bottom left to top left
-            cGraphics.AddArc(0, 0, 16, 16, 180, 90); // Top left 90 degree radius
-            cGraphics.CloseFigure(); // Close figure
-            this.Region = new Region(cGraphics);
-            cGraphics.Dispose();
+            cPath.AddLine(fX, fY2, 8, fY2); // Bottom right to left
+            cPath.AddArc(0, fY3, 16, 16, 90, 90); // Bottom left 90 degree radius
+            cPath.AddLine(0, fY3, 0, 8); // Bottom left to top left
+            cPath.AddArc(0, 0, 16, 16, 180, 90); // Top left 90 degree radius
+            cPath.CloseFigure(); // Close figure
+            this.Region = new Region(cPath);
+            cPath.Dispose();
         }
 
         #region <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<< Events
@@ -484,7 +484,7 @@ namespace Pridelio
         /// <summary>Event handler for drawing and painting.</summary>
         protected void panelCorner_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            GraphicsPath cGraphics;
+            GraphicsPath cPath;
             float fWidth;
             float fHeight;
             int iX;
@@ -512,29 +512,29 @@ namespace Pridelio
 
             g = e.Graphics;
             g.SmoothingMode = SmoothingMode.HighQuality;
-            cGraphics = new GraphicsPath();
+            cPath = new GraphicsPath();
             iTemp3 = (int)(fOffset2 * 2); // width of square.
             iTemp2 = (int)(0 - fOffset2);
             cRect = new Rectangle(iTemp2, iTemp2, iTemp3, iTemp3);
-            cGraphics.AddArc(cRect, 0, 90);
+            cPath.AddArc(cRect, 0, 90);
             iY = (int)(double)fHeight;
             cPoint8 = new Point(-1, iY);
             iTemp = (int)(double)fOffset2;
             cPoint7 = new Point(-1, iTemp);
-            cGraphics.AddLine(cPoint7, cPoint8); // Left side
+            cPath.AddLine(cPoint7, cPoint8); // Left side
             iX = (int)(double)fWidth;
             cPoint6 = new Point(iX, iY);
             cPoint5 = new Point(-1, iY);
-            cGraphics.AddLine(cPoint5, cPoint6); // Bottom
+            cPath.AddLine(cPoint5, cPoint6); // Bottom
             cPoint4 = new Point(iX, -1);
             cPoint3 = new Point(iX, iY);
-            cGraphics.AddLine(cPoint3, cPoint4); // Right side
+            cPath.AddLine(cPoint3, cPoint4); // Right side
             cPoint2 = new Point(iTemp, -1);
             cPoint1 = new Point(iX, -1);
-            cGraphics.AddLine(cPoint1, cPoint2); // Top
-            cGraphics.CloseFigure();
-            panelCorner.Region = new Region(cGraphics);
-            cGraphics.Dispose();
+            cPath.AddLine(cPoint1, cPoint2); // Top
+            cPath.CloseFigure();
+            panelCorner.Region = new Region(cPath);
+            cPath.Dispose();
 
 
             // Outside.
@@ -644,27 +644,27 @@ namespace Pridelio
         /// <summary>Event handler for drawing and painting.</summary>
         protected void pictureBoxLogo_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            GraphicsPath cGraphics;
+            GraphicsPath cPath;
             Size cSize;
             float fWidth = pictureBoxLogo.Size.Width;
             float fHeight;
             cSize = pictureBoxLogo.Size;
             fHeight = cSize.Height;
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            cGraphics = new GraphicsPath();
+            cPath = new GraphicsPath();
 
             // Reduce points used for curvature.
             fWidth = fWidth - 45;
             fHeight = fHeight - 2;
 
-            cGraphics.AddLine(16, 6, fWidth, 6);
-            cGraphics.AddLine(fWidth, 6, fWidth, fHeight);
-            cGraphics.AddLine(fWidth, fHeight, 8, fHeight);
-            cGraphics.AddLine(8, fHeight, 8, 14);
-            cGraphics.AddArc(8, 6, 16, 16, 180, 90);
-            cGraphics.CloseFigure();
-            pictureBoxLogo.Region = new Region(cGraphics);
-            cGraphics.Dispose();
+            cPath.AddLine(16, 6, fWidth, 6);
+            cPath.AddLine(fWidth, 6, fWidth, fHeight);
+            cPath.AddLine(fWidth, fHeight, 8, fHeight);
+            cPath.AddLine(8, fHeight, 8, 14);
+            cPath.AddArc(8, 6, 16, 16, 180, 90);
+            cPath.CloseFigure();
+            pictureBoxLogo.Region = new Region(cPath);
+            cPath.Dispose();
         }
         #endregion
         #endregion

@@ -56,7 +56,7 @@ namespace Pridelio
 			}
 		}
 
-		private void cu() { if( components != null ) ((IDisposable)components).Dispose(); GC.KeepAlive( this ); }
+		private void DisposeComponents() { if( components != null ) ((IDisposable)components).Dispose(); GC.KeepAlive( this ); }
 
 		/// <summary>
 		/// Shifts the form's own controls by (x, y); nested children move with their parent. The
@@ -155,7 +155,7 @@ namespace Pridelio
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-		protected override void Dispose( bool A_0 ) { if( A_0 ) {try { cu(); } finally { base.Dispose( true ); } } else base.Dispose( false );
+		protected override void Dispose( bool a_Disposing ) { if( a_Disposing ) {try { DisposeComponents(); } finally { base.Dispose( true ); } } else base.Dispose( false );
 		}
 	}
 }
