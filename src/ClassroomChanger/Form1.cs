@@ -68,8 +68,7 @@ namespace ClassroomChanger
 					comboName.Visible = false;
 				}
 				// The client size is set again after the base layout has changed it.
-				Size client = new Size( 400, 140 );
-				base.ClientSize = client;
+				base.ClientSize = new Size( 400, 140 );
 
 				
 				GC.KeepAlive( this );
@@ -386,12 +385,12 @@ namespace ClassroomChanger
 		{
 			switch(e.KeyChar)
 			{
-				case (char)(int)Keys.Enter:
+				case (char)Keys.Enter:
 				{
 					buttonApply_Click(sender,e);
 					break;
 				}
-				case (char)(int)Keys.Escape:
+				case (char)Keys.Escape:
 				{
 					if(comboName.Visible)
 						comboName.Text = ReadAddress();

@@ -88,7 +88,7 @@ namespace CrtImplementationDetails
 		public override void GetObjectData( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
 			base.GetObjectData( info, context );
-			info.AddValue("NestedException", (System.Exception)this.NestedException, typeof(System.Exception));
+			info.AddValue("NestedException", this.NestedException, typeof(System.Exception));
 			GC.KeepAlive( this );
 		}
     }

@@ -83,9 +83,7 @@ namespace Pridelio
                 m_Grab.AddControl(pictureBoxLogo);
 
                 // Set working area.
-                Screen config = Screen.PrimaryScreen;
-                Rectangle rectWorkingArea = Screen.GetWorkingArea(this);
-                this.MaximizedBounds = rectWorkingArea;
+                this.MaximizedBounds = Screen.GetWorkingArea(this);
             }
 
             catch (Exception)
@@ -129,9 +127,7 @@ namespace Pridelio
                     // Handle system task bar changes.
                     if (m.WParam.ToInt32() == 0x002F)
                     {
-                        Screen config = Screen.PrimaryScreen;
-                        Rectangle rectWorkingArea = Screen.GetWorkingArea(this);
-                        this.MaximizedBounds = rectWorkingArea;
+                        this.MaximizedBounds = Screen.GetWorkingArea(this);
                     }
                     break;
             }
@@ -209,33 +205,19 @@ namespace Pridelio
             )
         {
             GraphicsPath cPath;
-            float fX;
-            float fY2;
-            float fY3;
-            float fY4;
-            double dWidth;
-            double dHeight;
-            double dX2;
             float fWidth = Size.Width;
             float fHeight = Size.Height;
 
             // Set graphics object with smoothing.
             a_cPaintEvent.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             cPath = new GraphicsPath();
-            dX2 = fWidth + 0.0;
-            dWidth = dX2 - 16.0;
-            cPath.AddLine(8, 0, (float)dWidth, 0); // Top left to top right
-            fX = (float)dWidth;
-            cPath.AddArc(fX, 0, 16, 16, 270, 90); // Top right 90 degree arc
-            dHeight = fHeight + 0.0;
-            fY3 = (float)(dHeight - 16.0);
-            fY4 = (float)dX2;
-            cPath.AddLine(fY4, 8, fY4, fY3); // Right top to bottom
-            cPath.AddArc(fX, fY3, 16, 16, 0, 90); // Bottom right 90 degree radius
-            fY2 = (float)dHeight;
-            cPath.AddLine(fX, fY2, 8, fY2); // Bottom right to left
-            cPath.AddArc(0, fY3, 16, 16, 90, 90); // Bottom left 90 degree radius
-            cPath.AddLine(0, fY3, 0, 8); // Bottom left to top left
+            cPath.AddLine(8, 0, fWidth - 16, 0); // Top left to top right
+            cPath.AddArc(fWidth - 16, 0, 16, 16, 270, 90); // Top right 90 degree arc
+            cPath.AddLine(fWidth, 8, fWidth, fHeight - 16); // Right top to bottom
+            cPath.AddArc(fWidth - 16, fHeight - 16, 16, 16, 0, 90); // Bottom right 90 degree radius
+            cPath.AddLine(fWidth - 16, fHeight, 8, fHeight); // Bottom right to left
+            cPath.AddArc(0, fHeight - 16, 16, 16, 90, 90); // Bottom left 90 degree radius
+            cPath.AddLine(0, fHeight - 16, 0, 8); // Bottom left to top left
             cPath.AddArc(0, 0, 16, 16, 180, 90); // Top left 90 degree radius
             cPath.CloseFigure(); // Close figure
             this.Region = new Region(cPath);
@@ -378,16 +360,14 @@ namespace Pridelio
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
                     // Only trigger one message to own handler.
-                    if (ResizeWindow != true)
+                    if (!ResizeWindow)
                     {
                         // Turn resizing on.
                         ResizeWindow = true;
                         // Record current point.
-                        Point cPoint = new Point(e.X, e.Y);
-                        StartingPointResize = cPoint;
+                        StartingPointResize = new Point(e.X, e.Y);
                         // Record current size.
-                        Size cSize = this.ClientSize;
-                        m_SizeBeforeResize = cSize;
+                        m_SizeBeforeResize = this.ClientSize;
                     }
                 }
             }
@@ -395,19 +375,15 @@ namespace Pridelio
         /// <summary>Event handler for an OnClick/Click event.</summary>
         protected void panelCorner_MouseMove(System.Object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            bool bHorizontal;
-            bool bVertical;
-            System.DateTime takeTime = new DateTime();
-            bHorizontal = false;
-            bVertical = false;
+            bool bHorizontal = false;
+            bool bVertical = false;
             if (SizeGripStyle != System.Windows.Forms.SizeGripStyle.Hide)
             {
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
                     if (ResizeWindow && WindowState != System.Windows.Forms.FormWindowState.Maximized)
                     {
-                        takeTime = DateTime.Now;
-                        TimeSpan spanTime = takeTime - m_LastRefresh;
+                        TimeSpan spanTime = DateTime.Now - m_LastRefresh;
                         // Don't refresh too often.
                         if (spanTime.TotalMilliseconds >= 5)
                         {
@@ -429,14 +405,11 @@ namespace Pridelio
                             Point cDiffPoint = new Point(
                                 bHorizontal ? e.X - StartingPointResize.X : 0,
                                 bVertical ? e.Y - StartingPointResize.Y : 0);
-                            Size cSize = new Size(cDiffPoint.X + this.Size.Width, cDiffPoint.Y + this.Size.Height);
-
-                            this.Size = cSize;
+                            this.Size = new Size(cDiffPoint.X + this.Size.Width, cDiffPoint.Y + this.Size.Height);
                             this.Invalidate();  // No need to repaint child controls.
                             this.Refresh();
 
-                            takeTime = DateTime.Now;
-                            m_LastRefresh = takeTime;
+                            m_LastRefresh = DateTime.Now;
                         }
                     }
                 }
@@ -495,43 +468,27 @@ namespace Pridelio
             float fOffset2;
             System.Windows.Forms.Panel cPanel;
             float fTemp;
-            int iTemp;
+            int iOffset;
             Color cColor;
-            Point cPoint1, cPoint2, cPoint3, cPoint4, cPoint5, cPoint6, cPoint7, cPoint8;
-            Rectangle cRect;
-            int iTemp2, iTemp3;
-            Size cSize, cSize2, cSize3;
+            int iSide;
 
             cPanel = sender as System.Windows.Forms.Panel;
-            cSize3 = cPanel.Size;
-            fWidth = cSize3.Width;
-            cSize2 = cPanel.Size;
-            fHeight = cSize2.Height;
-            cSize = panelRight.Size;
-            fOffset2 = (float)(fWidth - (float)(cSize.Width));
+            fWidth = cPanel.Size.Width;
+            fHeight = cPanel.Size.Height;
+            fOffset2 = fWidth - panelRight.Size.Width;
 
             g = e.Graphics;
             g.SmoothingMode = SmoothingMode.HighQuality;
             cPath = new GraphicsPath();
-            iTemp3 = (int)(fOffset2 * 2); // width of square.
-            iTemp2 = (int)(0 - fOffset2);
-            cRect = new Rectangle(iTemp2, iTemp2, iTemp3, iTemp3);
-            cPath.AddArc(cRect, 0, 90);
-            iY = (int)(double)fHeight;
-            cPoint8 = new Point(-1, iY);
-            iTemp = (int)(double)fOffset2;
-            cPoint7 = new Point(-1, iTemp);
-            cPath.AddLine(cPoint7, cPoint8); // Left side
-            iX = (int)(double)fWidth;
-            cPoint6 = new Point(iX, iY);
-            cPoint5 = new Point(-1, iY);
-            cPath.AddLine(cPoint5, cPoint6); // Bottom
-            cPoint4 = new Point(iX, -1);
-            cPoint3 = new Point(iX, iY);
-            cPath.AddLine(cPoint3, cPoint4); // Right side
-            cPoint2 = new Point(iTemp, -1);
-            cPoint1 = new Point(iX, -1);
-            cPath.AddLine(cPoint1, cPoint2); // Top
+            iSide = (int)(fOffset2 * 2); // width of square.
+            cPath.AddArc(new Rectangle((int)-fOffset2, (int)-fOffset2, iSide, iSide), 0, 90);
+            iY = (int)fHeight;
+            iOffset = (int)fOffset2;
+            cPath.AddLine(new Point(-1, iOffset), new Point(-1, iY)); // Left side
+            iX = (int)fWidth;
+            cPath.AddLine(new Point(-1, iY), new Point(iX, iY)); // Bottom
+            cPath.AddLine(new Point(iX, iY), new Point(iX, -1)); // Right side
+            cPath.AddLine(new Point(iX, -1), new Point(iOffset, -1)); // Top
             cPath.CloseFigure();
             panelCorner.Region = new Region(cPath);
             cPath.Dispose();
@@ -563,8 +520,7 @@ namespace Pridelio
             Color cColor2;
 
             cPanel = sender as Panel;
-            Size CSize = cPanel.Size;
-            fWidth = CSize.Width;
+            fWidth = cPanel.Size.Width;
             fHeight = cPanel.Size.Height;
             g = e.Graphics;
             g.SmoothingMode = SmoothingMode.HighQuality;
@@ -610,7 +566,7 @@ namespace Pridelio
 
             // Outside.
             cPen = new Pen(Module1.MixColor(cPanel.BackColor, cColor, 0.2f));
-            fOffset = (float)(fWidth - 1);
+            fOffset = fWidth - 1;
             g.DrawLine(cPen, fOffset, 0, fOffset, fHeight);
             cPen.Dispose();
         }
@@ -623,10 +579,8 @@ namespace Pridelio
             Pen cPen;
             float fHeight;
             Color cColor;
-            Size cSize;
             cPanel = sender as Panel;
-            cSize = cPanel.Size;
-            fHeight = cSize.Height;
+            fHeight = cPanel.Size.Height;
             g = e.Graphics;
             g.SmoothingMode = SmoothingMode.HighQuality;
 
@@ -636,8 +590,7 @@ namespace Pridelio
             g.DrawLine(cPen, 0, 0, 0, fHeight);
 
             // Bottom left corner.
-            Size cSize3 = panelBottom.Size;
-            g.DrawArc(cPen, 0, (float)(cSize3.Height + ((float)(fHeight - 16))), 16, 16, 135, 45);
+            g.DrawArc(cPen, 0, panelBottom.Size.Height + fHeight - 16, 16, 16, 135, 45);
             cPen.Dispose();
         }
 
@@ -645,11 +598,8 @@ namespace Pridelio
         protected void pictureBoxLogo_Paint(System.Object sender, System.Windows.Forms.PaintEventArgs e)
         {
             GraphicsPath cPath;
-            Size cSize;
             float fWidth = pictureBoxLogo.Size.Width;
-            float fHeight;
-            cSize = pictureBoxLogo.Size;
-            fHeight = cSize.Height;
+            float fHeight = pictureBoxLogo.Size.Height;
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             cPath = new GraphicsPath();
 
@@ -736,7 +686,6 @@ namespace Pridelio
         /// </summary>
         protected void InitializeComponents()
         {
-            bool bTrue = true;
             System.Resources.ResourceManager cResources = new System.Resources.ResourceManager(typeof(PridelioFormTemplate));
             panelTop.SuspendLayout();
             this.SuspendLayout();
@@ -805,9 +754,9 @@ namespace Pridelio
                         | AnchorStyles.Right)));
             this.panelTop.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(196)))), ((int)(((byte)(59)))));
             this.panelTop.Controls.Add(this.labelCaption);
-            if (MaximizeBox == bTrue) this.panelTop.Controls.Add(this.pictureBoxMaximize);
+            if (MaximizeBox) this.panelTop.Controls.Add(this.pictureBoxMaximize);
             this.panelTop.Controls.Add(this.pictureBoxClose);
-            if (MinimizeBox == bTrue) this.panelTop.Controls.Add(this.pictureBoxMinimize);
+            if (MinimizeBox) this.panelTop.Controls.Add(this.pictureBoxMinimize);
             this.panelTop.Controls.Add(this.pictureBoxLogo);
             this.panelTop.Location = new System.Drawing.Point(0, 0);
             this.panelTop.Name = "panelTop";
@@ -822,11 +771,9 @@ namespace Pridelio
                         | AnchorStyles.Right)));
             this.labelCaption.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold);
             this.labelCaption.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            Point cLoc0 = new Point(0, 0);
-            Size cSize0 = new Size(188, 38);
-            this.labelCaption.Location = new System.Drawing.Point(cSize0.Width - 32, cLoc0.Y + 14);
+            this.labelCaption.Location = new System.Drawing.Point(188 - 32, 14);
             this.labelCaption.Name = "labelCaption";
-            this.labelCaption.Size = new System.Drawing.Size(this.ClientSize.Width - 69 - cSize0.Width, 16);
+            this.labelCaption.Size = new System.Drawing.Size(this.ClientSize.Width - 69 - 188, 16);
             this.labelCaption.TabIndex = 13;
             this.labelCaption.DoubleClick += new System.EventHandler(this.pictureBoxMaximize_Click);
             // 
@@ -835,7 +782,7 @@ namespace Pridelio
             this.pictureBoxMaximize.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
             this.pictureBoxMaximize.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxMaximize.Image")));
             this.pictureBoxMaximize.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            this.pictureBoxMaximize.Location = new System.Drawing.Point(0 + this.ClientSize.Width - 47, 0 + 13);
+            this.pictureBoxMaximize.Location = new System.Drawing.Point(this.ClientSize.Width - 47, 13);
             this.pictureBoxMaximize.Name = "pictureBoxMaximize";
             this.pictureBoxMaximize.Size = new System.Drawing.Size(19, 16);
             this.pictureBoxMaximize.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
@@ -851,7 +798,7 @@ namespace Pridelio
             this.pictureBoxClose.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
             this.pictureBoxClose.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxClose.Image")));
             this.pictureBoxClose.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            this.pictureBoxClose.Location = new System.Drawing.Point(0 + this.ClientSize.Width - 25, 0 + 13);
+            this.pictureBoxClose.Location = new System.Drawing.Point(this.ClientSize.Width - 25, 13);
             this.pictureBoxClose.Name = "pictureBoxClose";
             this.pictureBoxClose.Size = new System.Drawing.Size(19, 16);
             this.pictureBoxClose.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
@@ -867,7 +814,7 @@ namespace Pridelio
             this.pictureBoxMinimize.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
             this.pictureBoxMinimize.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxMinimize.Image")));
             this.pictureBoxMinimize.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            this.pictureBoxMinimize.Location = new System.Drawing.Point(0 + this.ClientSize.Width - 69, 0 + 13);
+            this.pictureBoxMinimize.Location = new System.Drawing.Point(this.ClientSize.Width - 69, 13);
             this.pictureBoxMinimize.Name = "pictureBoxMinimize";
             this.pictureBoxMinimize.Size = new System.Drawing.Size(19, 16);
             this.pictureBoxMinimize.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
@@ -889,9 +836,7 @@ namespace Pridelio
                 this.pictureBoxLogo.Image = ((System.Drawing.Image)(cResources.GetObject("pictureBoxLogo.Image")));
             }
             this.pictureBoxLogo.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            Point cLoc = new Point(0, 0);
-            Point cLoc2 = new Point(0, 0);
-            this.pictureBoxLogo.Location = new System.Drawing.Point(cLoc2.X + 5, cLoc.Y + 8);
+            this.pictureBoxLogo.Location = new System.Drawing.Point(5, 8);
             this.pictureBoxLogo.Name = "pictureBoxLogo";
             this.pictureBoxLogo.Size = new System.Drawing.Size(188, 38);
             this.pictureBoxLogo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
@@ -903,38 +848,30 @@ namespace Pridelio
             // imageListMinimize
             // 
             this.imageListMinimize.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
-            Size _size1 = new Size(19, 16);
-            this.imageListMinimize.ImageSize = _size1;
+            this.imageListMinimize.ImageSize = new Size(19, 16);
             this.imageListMinimize.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListMinimize.ImageStream")));
-            Color _color16 = Color.Transparent;
-            this.imageListMinimize.TransparentColor = _color16;
+            this.imageListMinimize.TransparentColor = Color.Transparent;
             // 
             // imageListRestore
             // 
             this.imageListRestore.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
-            Size _size2 = new Size(19, 16);
-            this.imageListRestore.ImageSize = _size2;
+            this.imageListRestore.ImageSize = new Size(19, 16);
             this.imageListRestore.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListRestore.ImageStream")));
-            Color _color17 = Color.Transparent;
-            this.imageListRestore.TransparentColor = _color17;
+            this.imageListRestore.TransparentColor = Color.Transparent;
             // 
             // imageListMaximize
             // 
             this.imageListMaximize.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
-            Size _size3 = new Size(19, 16);
-            this.imageListMaximize.ImageSize = _size3;
+            this.imageListMaximize.ImageSize = new Size(19, 16);
             this.imageListMaximize.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListMaximize.ImageStream")));
-            Color _color18 = Color.Transparent;
-            this.imageListMaximize.TransparentColor = _color18;
+            this.imageListMaximize.TransparentColor = Color.Transparent;
             // 
             // imageListClose
             // 
             this.imageListClose.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
-            Size _size4 = new Size(19, 16);
-            this.imageListClose.ImageSize = _size4;
+            this.imageListClose.ImageSize = new Size(19, 16);
             this.imageListClose.ImageStream = ((System.Windows.Forms.ImageListStreamer)(cResources.GetObject("imageListClose.ImageStream")));
-            Color _color20 = Color.Transparent;
-            this.imageListClose.TransparentColor = _color20;
+            this.imageListClose.TransparentColor = Color.Transparent;
             // 
             // PridelioFormTemplate
             // 

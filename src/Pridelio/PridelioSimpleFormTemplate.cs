@@ -26,10 +26,8 @@ namespace Pridelio
 			{
 				InitializeComponent();
 
-				GrabControl grab;
-				grab = new GrabControl(this);
-				m_Grab = grab;
-				grab.AddControl(panelTop);
+				m_Grab = new GrabControl(this);
+				m_Grab.AddControl(panelTop);
 				m_Grab.AddControl(labelTitle);
 				
 				GC.KeepAlive( this );
@@ -50,13 +48,12 @@ namespace Pridelio
 			set
 			{
 				m_Title = value;
-				Label lt = labelTitle;
-				if( lt != null ) lt.Text = value;
+				if( labelTitle != null ) labelTitle.Text = value;
 				GC.KeepAlive( this );
 			}
 		}
 
-		private void DisposeComponents() { if( components != null ) ((IDisposable)components).Dispose(); GC.KeepAlive( this ); }
+		private void DisposeComponents() { if( components != null ) components.Dispose(); GC.KeepAlive( this ); }
 
 		/// <summary>
 		/// Shifts the form's own controls by (x, y); nested children move with their parent. The
@@ -77,8 +74,7 @@ namespace Pridelio
 
 			if( a_Control.Parent == this )
 			{
-				Point newLoc = new Point( a_Control.Location.X + x, a_Control.Location.Y + y );
-				a_Control.Location = newLoc;
+				a_Control.Location = new Point( a_Control.Location.X + x, a_Control.Location.Y + y );
 			}
 
 			GC.KeepAlive( this );
