@@ -56,8 +56,8 @@ namespace Pridelio
 		private void DisposeComponents() { if( components != null ) components.Dispose(); GC.KeepAlive( this ); }
 
 		/// <summary>
-		/// Shifts the form's own controls by (x, y); nested children move with their parent. The
-		/// form itself is not moved.
+		/// Shifts the controls directly in a_Control by (x, y); nested children move with their
+		/// parent. a_Control itself is not moved.
 		/// </summary>
 		private void MoveControls( Control a_Control, int x, int y )
 		{
@@ -67,14 +67,9 @@ namespace Pridelio
 				do
 				{
 					Control control = en.Current as Control;
-					MoveControls( control, x, y );
+					control.Location = new Point( control.Location.X + x, control.Location.Y + y );
 				}
 				while( en.MoveNext() );
-			}
-
-			if( a_Control.Parent == this )
-			{
-				a_Control.Location = new Point( a_Control.Location.X + x, a_Control.Location.Y + y );
 			}
 
 			GC.KeepAlive( this );
